@@ -91,6 +91,12 @@ namespace RENVAREL
 
     internal delegate bool OleErrNativeCallbackDelegate(IntPtr nativeOleErr);
 
+    /// <summary>
+    /// The native stream calls hand each piece of output to this: a pointer to the bytes and their
+    /// count.
+    /// </summary>
+    internal delegate void StreamWriteNativeCallbackDelegate(IntPtr bytes, int count);
+
     public class TextPorterV5
     {
         [DllImport("selvemexif.dll", CharSet = CharSet.Unicode)]
@@ -140,12 +146,12 @@ namespace RENVAREL
 
         [DllImport("selvemexif.dll", CharSet = CharSet.Unicode)]
         private static extern int SELVEMEX_GetTextStream_V5W
-            (string appFile, Stream outStream, IntPtr nativeTextInfo,
+            (string appFile, StreamWriteNativeCallbackDelegate writeCallback, IntPtr nativeTextInfo,
              OleErrNativeCallbackDelegate oleErrCallback);
 
         [DllImport("selvemexif.dll", CharSet = CharSet.Unicode)]
         private static extern int SELVEMEX_GetPageTextStream_V5W
-            (string appFile, Stream outStream, IntPtr nativeTextInfo,
+            (string appFile, StreamWriteNativeCallbackDelegate writeCallback, IntPtr nativeTextInfo,
              ref int pages, OleErrNativeCallbackDelegate oleErrCallback);
 
         /// <summary>
@@ -286,8 +292,21 @@ namespace RENVAREL
         }
 
         /// <summary>
-        /// The managed Stream is handed to the native call directly as the output target instead of
-        /// a text file path.
+        /// Copies each piece of output that the native stream calls hand over to outStream.
+        /// </summary>
+        private static StreamWriteNativeCallbackDelegate NewStreamWriteCallback(Stream outStream)
+        {
+            return (bytes, count) =>
+            {
+                var buffer = new byte[count];
+                Marshal.Copy(bytes, buffer, 0, count);
+                outStream.Write(buffer, 0, count);
+            };
+        }
+
+        /// <summary>
+        /// In place of a text file path, the native call gets a callback that writes each piece of
+        /// output to the managed Stream.
         /// </summary>
         public static int GetTextStream_V5W(string appFile, Stream outStream,
             TextInfoV5 textInfo, OleErrCallbackDelegate oleErrCallback = null)
@@ -295,7 +314,7 @@ namespace RENVAREL
             var oleErr = new OleErr(oleErrCallback);
             var nativeTextInfo = textInfo.NewNative();
             textInfo.CopyToNative(nativeTextInfo);
-            int fileType = SELVEMEX_GetTextStream_V5W(appFile, outStream,
+            int fileType = SELVEMEX_GetTextStream_V5W(appFile, NewStreamWriteCallback(outStream),
                 nativeTextInfo, oleErr.GetNativeCallbackDelegate());
             textInfo.DisposeNative(nativeTextInfo);
 
@@ -312,7 +331,7 @@ namespace RENVAREL
             var oleErr = new OleErr(oleErrCallback);
             var nativeTextInfo = textInfo.NewNative();
             textInfo.CopyToNative(nativeTextInfo);
-            int fileType = SELVEMEX_GetPageTextStream_V5W(appFile, outStream,
+            int fileType = SELVEMEX_GetPageTextStream_V5W(appFile, NewStreamWriteCallback(outStream),
                 nativeTextInfo, ref pages, oleErr.GetNativeCallbackDelegate());
             textInfo.DisposeNative(nativeTextInfo);
 

@@ -10,8 +10,8 @@
 //   calls end each page with a form feed and set pages. Line ends become LF, or CR LF or CR with
 //   RENVAREL_GETTEXT_OPT_CRLF or _CR. The text is then converted to GroupName (empty is UTF-8);
 //   UTF-16 and UCS forms are little-endian unless bBigEndian, with no byte-order mark, and a
-//   character that the encoding can't hold becomes '?'. The other TextInfoV5 fields are kept
-//   and not used.
+//   character that the encoding can't hold becomes '?'. The Stream calls hand the same bytes to
+//   a write callback in one piece. The other TextInfoV5 fields are kept and not used.
 // - Properties: a PDF's title, author, subject, keyword, creator and producer from its Info
 //   dictionary, createdate and lastsavetime as yyyy/MM/dd HH:mm:ss in UTC, encryptionflag "1" or
 //   "0"; every other field stays empty. A text file has none.
@@ -50,6 +50,7 @@ struct Property
 };
 
 typedef int (*OleErrProc)(OleErr *oleErr);
+typedef void (*WriteProc)(const char *bytes, int count);
 
 namespace {
 
@@ -225,6 +226,18 @@ std::function<bool(const std::string &)> ToFile(const char16_t *txtFile)
     };
 }
 
+// Hands text to the caller's write callback.
+std::function<bool(const std::string &)> ToStream(WriteProc writeCallback)
+{
+    return [writeCallback](const std::string &text) {
+        if (writeCallback == nullptr)
+            return false;
+        if (!text.empty())
+            writeCallback(text.data(), (int)text.size());
+        return true;
+    };
+}
+
 std::u16string Utf16(const poppler::ustring &text)
 {
     return std::u16string(text.begin(), text.end());
@@ -289,6 +302,16 @@ int SELVEMEX_GetPwdText_V5W(const char16_t *appFile, const char16_t *txtFile, Te
 int SELVEMEX_GetPwdPageText_V5W(const char16_t *appFile, const char16_t *txtFile, TextInfoV5 *info, int *pages, Password *password, OleErrProc oleErrCallback)
 {
     return Extract(appFile, info, pages, password, oleErrCallback, ToFile(txtFile));
+}
+
+int SELVEMEX_GetTextStream_V5W(const char16_t *appFile, WriteProc writeCallback, TextInfoV5 *info, OleErrProc oleErrCallback)
+{
+    return Extract(appFile, info, nullptr, nullptr, oleErrCallback, ToStream(writeCallback));
+}
+
+int SELVEMEX_GetPageTextStream_V5W(const char16_t *appFile, WriteProc writeCallback, TextInfoV5 *info, int *pages, OleErrProc oleErrCallback)
+{
+    return Extract(appFile, info, pages, nullptr, oleErrCallback, ToStream(writeCallback));
 }
 
 int SELVEMEX_GetFileInfo_V5W(const char16_t *appFile, FileInfo *fileInfo, TextInfoV5 *)

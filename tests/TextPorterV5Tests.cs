@@ -102,6 +102,26 @@ namespace RENVAREL.Tests
         }
 
         [Fact]
+        public void GetTextStream_V5W_FillsTheStreamWithWhatGetText_V5WWrites()
+        {
+            var stream = new MemoryStream();
+            Assert.Equal(2, TextPorterV5.GetTextStream_V5W(Data("two-pages.pdf"), stream, new TextInfoV5()));
+            TextPorterV5.GetText_V5W(Data("two-pages.pdf"), Out("out.txt"), new TextInfoV5());
+            Assert.Equal(File.ReadAllBytes(Out("out.txt")), stream.ToArray());
+        }
+
+        [Fact]
+        public void GetPageTextStream_V5W_FillsTheStreamWithWhatGetPageText_V5WWrites()
+        {
+            var stream = new MemoryStream();
+            int pages = 0, filePages = 0;
+            Assert.Equal(2, TextPorterV5.GetPageTextStream_V5W(Data("two-pages.pdf"), stream, new TextInfoV5(), ref pages));
+            Assert.Equal(2, pages);
+            TextPorterV5.GetPageText_V5W(Data("two-pages.pdf"), Out("out.txt"), new TextInfoV5(), ref filePages);
+            Assert.Equal(File.ReadAllBytes(Out("out.txt")), stream.ToArray());
+        }
+
+        [Fact]
         public void OleErrCallback_HearsEachEmbeddedFileAndMayStopTheCall()
         {
             var textInfo = new TextInfoV5 { Option = TextInfoV5.RENVAREL_GETTEXT_OPT_OLE };
