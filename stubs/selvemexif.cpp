@@ -61,12 +61,6 @@ const uint32_t OLEERR_NOT_EXTRACTED = 1;
 
 enum { TYPE_TEXT = 1, TYPE_PDF = 2, ERR_OPEN = -1, ERR_FORMAT = -2, ERR_PASSWORD = -3, ERR_OUTPUT = -4, ERR_STOPPED = -5 };
 
-// A UTF-16 string from C# as its bytes, for Convert.
-std::string Bytes(const char16_t *text)
-{
-    return std::string(reinterpret_cast<const char *>(text), std::char_traits<char16_t>::length(text) * 2);
-}
-
 // Converts in from one iconv encoding to another; false when iconv can't. With substitute, a
 // UTF-8 character that the target can't hold becomes '?'; without it, the call fails.
 bool Convert(const std::string &in, const char *from, const std::string &to, std::string &out, bool substitute)
@@ -95,6 +89,15 @@ bool Convert(const std::string &in, const char *from, const std::string &to, std
     out.resize(dst - &out[0]);
     iconv_close(cd);
     return ok;
+}
+
+// A file name from C#, in UTF-16, as a UTF-8 path; false when there is none.
+bool PathOf(const char16_t *name, std::string &path)
+{
+    if (name == nullptr)
+        return false;
+    std::string bytes(reinterpret_cast<const char *>(name), std::char_traits<char16_t>::length(name) * 2);
+    return Convert(bytes, "UTF-16LE", "UTF-8", path, false);
 }
 
 // iconv's name for GroupName: TextInfoV5 spells some of its constants otherwise.
@@ -142,7 +145,7 @@ struct Document
 int Open(const char16_t *appFile, const Password *password, Document &doc, bool allowLocked = false)
 {
     std::string path, checked;
-    if (appFile == nullptr || !Convert(Bytes(appFile), "UTF-16LE", "UTF-8", path, false))
+    if (!PathOf(appFile, path))
         return ERR_OPEN;
     std::ifstream in(path, std::ios::binary);
     if (!in)
@@ -217,7 +220,7 @@ std::function<bool(const std::string &)> ToFile(const char16_t *txtFile)
 {
     return [txtFile](const std::string &text) {
         std::string path;
-        if (txtFile == nullptr || !Convert(Bytes(txtFile), "UTF-16LE", "UTF-8", path, false))
+        if (!PathOf(txtFile, path))
             return false;
         std::ofstream out(path, std::ios::binary | std::ios::trunc);
         out.write(text.data(), text.size());
