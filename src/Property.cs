@@ -172,7 +172,7 @@ namespace RENVAREL
         //--------------
         internal IntPtr NewNative()
         {
-            return (IntPtr)SELVEMEX_NewProperty();
+            return SELVEMEX_NewProperty();
         }
         /// <summary>
         /// Releases a handle obtained from NewNative. After this call the handle must not be passed
@@ -181,7 +181,7 @@ namespace RENVAREL
         /// </summary>
         internal void DisposeNative(IntPtr nativeProperty)
         {
-            SELVEMEX_DisposeProperty((IntPtr)nativeProperty);
+            SELVEMEX_DisposeProperty(nativeProperty);
         }
         //--------------
         // CopyFromNative sets the property variable values
@@ -197,50 +197,50 @@ namespace RENVAREL
             sb.Length = 0;
             // Title uses the full 1028 size, as do the other free-text summary fields up to
             // producer.
-            SELVEMEX_Property_Get_title((IntPtr)nativeProperty, sb, MAXCHARBUF);
+            SELVEMEX_Property_Get_title(nativeProperty, sb, MAXCHARBUF);
             title = sb.ToString();
 
             // Author
             sb.Length = 0;
-            SELVEMEX_Property_Get_author((IntPtr)nativeProperty, sb, MAXCHARBUF);
+            SELVEMEX_Property_Get_author(nativeProperty, sb, MAXCHARBUF);
             author = sb.ToString();
 
             // Keyword
             sb.Length = 0;
-            SELVEMEX_Property_Get_keyword((IntPtr)nativeProperty, sb, MAXCHARBUF);
+            SELVEMEX_Property_Get_keyword(nativeProperty, sb, MAXCHARBUF);
             keyword = sb.ToString();
 
             // Subject
             sb.Length = 0;
             SELVEMEX_Property_Get_subject(
-                    (IntPtr)nativeProperty, sb, MAXCHARBUF);
+                    nativeProperty, sb, MAXCHARBUF);
             subject = sb.ToString();
 
             // Comment
             sb.Length = 0;
-            SELVEMEX_Property_Get_comment((IntPtr)nativeProperty, sb, MAXCHARBUF);
+            SELVEMEX_Property_Get_comment(nativeProperty, sb, MAXCHARBUF);
             comment = sb.ToString();
 
             // Manager
             sb.Length = 0;
-            SELVEMEX_Property_Get_manager((IntPtr)nativeProperty, sb, MAXCHARBUF);
+            SELVEMEX_Property_Get_manager(nativeProperty, sb, MAXCHARBUF);
             manager = sb.ToString();
 
             // Company
             sb.Length = 0;
-            SELVEMEX_Property_Get_company((IntPtr)nativeProperty, sb, MAXCHARBUF);
+            SELVEMEX_Property_Get_company(nativeProperty, sb, MAXCHARBUF);
             company = sb.ToString();
 
             // Category
             sb.Length = 0;
-            SELVEMEX_Property_Get_category((IntPtr)nativeProperty, sb, MAXCHARBUF);
+            SELVEMEX_Property_Get_category(nativeProperty, sb, MAXCHARBUF);
             category = sb.ToString();
 
             // Create Date
             sb.Length = 0;
             // Dates and times come back as text and are stored unparsed. Callers that need a date
             // value must parse the string themselves.
-            SELVEMEX_Property_Get_createdate((IntPtr)nativeProperty, sb, MAXDATABUF);
+            SELVEMEX_Property_Get_createdate(nativeProperty, sb, MAXDATABUF);
             createdate = sb.ToString();
 
             // Revision
@@ -248,13 +248,13 @@ namespace RENVAREL
             // Revision is read with the text size, 1028, while the revision count just below uses
             // the 256 size.
             SELVEMEX_Property_Get_revision(
-                  (IntPtr)nativeProperty, sb, MAXCHARBUF);
+                  nativeProperty, sb, MAXCHARBUF);
             revision = sb.ToString();
 
             // Last revisor
             sb.Length = 0;
             SELVEMEX_Property_Get_lastrevisor(
-                    (IntPtr)nativeProperty, sb, MAXCHARBUF);
+                    nativeProperty, sb, MAXCHARBUF);
             lastrevisor = sb.ToString();
 
             // Revision Count
@@ -263,59 +263,59 @@ namespace RENVAREL
             // rather than numbers. An empty string means the native side returned no value, not
             // zero.
             SELVEMEX_Property_Get_revisioncount(
-                            (IntPtr)nativeProperty, sb, MAXDATABUF);
+                            nativeProperty, sb, MAXDATABUF);
             revisioncount = sb.ToString();
 
             // Last Print Date
             sb.Length = 0;
             SELVEMEX_Property_Get_lastprintdate(
-                        (IntPtr)nativeProperty, sb, MAXDATABUF);
+                        nativeProperty, sb, MAXDATABUF);
             lastprintdate = sb.ToString();
 
             // Edit time
             sb.Length = 0;
             SELVEMEX_Property_Get_edittime(
-                            (IntPtr)nativeProperty, sb, MAXDATABUF);
+                            nativeProperty, sb, MAXDATABUF);
             edittime = sb.ToString();
 
             // Creator
             sb.Length = 0;
-            SELVEMEX_Property_Get_creator((IntPtr)nativeProperty, sb, MAXCHARBUF);
+            SELVEMEX_Property_Get_creator(nativeProperty, sb, MAXCHARBUF);
             creator = sb.ToString();
 
             // Producer
             sb.Length = 0;
             SELVEMEX_Property_Get_producer(
-                            (IntPtr)nativeProperty, sb, MAXCHARBUF);
+                            nativeProperty, sb, MAXCHARBUF);
             producer = sb.ToString();
 
             // Encryption Flag
             sb.Length = 0;
             SELVEMEX_Property_Get_encryptionflag(
-                            (IntPtr)nativeProperty, sb, MAXDATABUF/8);
+                            nativeProperty, sb, MAXDATABUF/8);
             encryptionflag = sb.ToString();
 
             // Slides
             sb.Length = 0;
             SELVEMEX_Property_Get_slides(
-                            (IntPtr)nativeProperty, sb, MAXDATABUF);
+                            nativeProperty, sb, MAXDATABUF);
             slides = sb.ToString();
 
             // Pargraphs
             sb.Length = 0;
             SELVEMEX_Property_Get_paragraphs(
-                              (IntPtr)nativeProperty, sb, MAXDATABUF);
+                              nativeProperty, sb, MAXDATABUF);
             paragraphs = sb.ToString();
 
             // Bytes
             sb.Length = 0;
             SELVEMEX_Property_Get_bytes(
-                      (IntPtr)nativeProperty, sb, MAXDATABUF);
+                      nativeProperty, sb, MAXDATABUF);
             bytes = sb.ToString();
 
             // Notes
             sb.Length = 0;
-            SELVEMEX_Property_Get_notes((IntPtr)nativeProperty, sb, MAXDATABUF);
+            SELVEMEX_Property_Get_notes(nativeProperty, sb, MAXDATABUF);
             notes = sb.ToString();
 
             // Presentation
@@ -323,19 +323,19 @@ namespace RENVAREL
             // Presentation is read with the larger 1028 size, like the descriptive text fields,
             // unlike the other document statistics around it.
             SELVEMEX_Property_Get_presentation(
-                              (IntPtr)nativeProperty, sb, MAXCHARBUF);
+                              nativeProperty, sb, MAXCHARBUF);
             presentation = sb.ToString();
 
             // Document Type
             sb.Length = 0;
             SELVEMEX_Property_Get_doctype(
-                              (IntPtr)nativeProperty, sb, MAXDATABUF);
+                              nativeProperty, sb, MAXDATABUF);
             doctype = sb.ToString();
 
             // Last Save Time
             sb.Length = 0;
             SELVEMEX_Property_Get_lastsavetime(
-                              (IntPtr)nativeProperty, sb, MAXDATABUF);
+                              nativeProperty, sb, MAXDATABUF);
             lastsavetime = sb.ToString();
 
             //------------
@@ -345,260 +345,260 @@ namespace RENVAREL
             // Owner
             sb.Length = 0;
             SELVEMEX_Property_Get_owner(
-                          (IntPtr)nativeProperty, sb, MAXDATABUF);
+                          nativeProperty, sb, MAXDATABUF);
             owner = sb.ToString();
 
             // Abstract
             sb.Length = 0;
             SELVEMEX_Property_Get_abstract(
-                          (IntPtr)nativeProperty, sb, MAXDATABUF);
+                          nativeProperty, sb, MAXDATABUF);
             // The field is named abstractProp because abstract is a reserved word in C#.
             abstractProp = sb.ToString();
 
             // Account
             sb.Length = 0;
             SELVEMEX_Property_Get_account(
-                         (IntPtr)nativeProperty, sb, MAXDATABUF);
+                         nativeProperty, sb, MAXDATABUF);
             account = sb.ToString();
 
             // Address
             sb.Length = 0;
             SELVEMEX_Property_Get_address(
-                          (IntPtr)nativeProperty, sb, MAXDATABUF);
+                          nativeProperty, sb, MAXDATABUF);
             address = sb.ToString();
 
             // Attachments
             sb.Length = 0;
             SELVEMEX_Property_Get_attachments(
-                            (IntPtr)nativeProperty, sb, MAXDATABUF);
+                            nativeProperty, sb, MAXDATABUF);
             attachments = sb.ToString();
 
             // Authorization
             sb.Length = 0;
             SELVEMEX_Property_Get_authorization(
-                              (IntPtr)nativeProperty, sb, MAXDATABUF);
+                              nativeProperty, sb, MAXDATABUF);
             authorization = sb.ToString();
 
             // Bill To
             sb.Length = 0;
             SELVEMEX_Property_Get_bill_to(
-                        (IntPtr)nativeProperty, sb, MAXDATABUF);
+                        nativeProperty, sb, MAXDATABUF);
             bill_to = sb.ToString();
 
             // Blind Copy
             sb.Length = 0;
             SELVEMEX_Property_Get_blind_copy(
-                            (IntPtr)nativeProperty, sb, MAXDATABUF);
+                            nativeProperty, sb, MAXDATABUF);
             blind_copy = sb.ToString();
 
             // Carbon Copy
             sb.Length = 0;
             SELVEMEX_Property_Get_carbon_copy(
-                            (IntPtr)nativeProperty, sb, MAXDATABUF);
+                            nativeProperty, sb, MAXDATABUF);
             carbon_copy = sb.ToString();
 
             // Check By
             sb.Length = 0;
             SELVEMEX_Property_Get_checked_by(
-                            (IntPtr)nativeProperty, sb, MAXDATABUF);
+                            nativeProperty, sb, MAXDATABUF);
             checked_by = sb.ToString();
 
             // Client
             sb.Length = 0;
             SELVEMEX_Property_Get_client(
-                      (IntPtr)nativeProperty, sb, MAXDATABUF);
+                      nativeProperty, sb, MAXDATABUF);
             client = sb.ToString();
 
             // Department
             sb.Length = 0;
             SELVEMEX_Property_Get_department(
-                            (IntPtr)nativeProperty, sb, MAXDATABUF);
+                            nativeProperty, sb, MAXDATABUF);
             department = sb.ToString();
 
             // Descriptive_name
             sb.Length = 0;
             SELVEMEX_Property_Get_descriptive_name(
-                               (IntPtr)nativeProperty, sb, MAXDATABUF);
+                               nativeProperty, sb, MAXDATABUF);
             descriptive_name = sb.ToString();
 
             // Descriptive_type
             sb.Length = 0;
             SELVEMEX_Property_Get_descriptive_type(
-                               (IntPtr)nativeProperty, sb, MAXDATABUF);
+                               nativeProperty, sb, MAXDATABUF);
             descriptive_type = sb.ToString();
 
             // Destination
             sb.Length = 0;
             SELVEMEX_Property_Get_destination(
-                          (IntPtr)nativeProperty, sb, MAXDATABUF);
+                          nativeProperty, sb, MAXDATABUF);
             destination = sb.ToString();
 
             // Disposition
             sb.Length = 0;
             SELVEMEX_Property_Get_disposition(
-                              (IntPtr)nativeProperty, sb, MAXDATABUF);
+                              nativeProperty, sb, MAXDATABUF);
             disposition = sb.ToString();
 
             // Division
             sb.Length = 0;
             SELVEMEX_Property_Get_division(
-                          (IntPtr)nativeProperty, sb, MAXDATABUF);
+                          nativeProperty, sb, MAXDATABUF);
             division = sb.ToString();
 
             // Document Number
             sb.Length = 0;
             SELVEMEX_Property_Get_document_number(
-                             (IntPtr)nativeProperty, sb, MAXDATABUF);
+                             nativeProperty, sb, MAXDATABUF);
             document_number = sb.ToString();
 
             // Editor
             sb.Length = 0;
             SELVEMEX_Property_Get_editor(
-                          (IntPtr)nativeProperty, sb, MAXDATABUF);
+                          nativeProperty, sb, MAXDATABUF);
             editor = sb.ToString();
 
             // Forward To
             sb.Length = 0;
             SELVEMEX_Property_Get_forward_to(
-                             (IntPtr)nativeProperty, sb, MAXDATABUF);
+                             nativeProperty, sb, MAXDATABUF);
             forward_to = sb.ToString();
 
             // Group
             sb.Length = 0;
             SELVEMEX_Property_Get_group(
-                     (IntPtr)nativeProperty, sb, MAXDATABUF);
+                     nativeProperty, sb, MAXDATABUF);
             group = sb.ToString();
 
             // Language
             sb.Length = 0;
             SELVEMEX_Property_Get_language(
-                          (IntPtr)nativeProperty, sb, MAXDATABUF);
+                          nativeProperty, sb, MAXDATABUF);
             language = sb.ToString();
 
             // Mail Stop
             sb.Length = 0;
             SELVEMEX_Property_Get_mail_stop(
-                           (IntPtr)nativeProperty, sb, MAXDATABUF);
+                           nativeProperty, sb, MAXDATABUF);
             mail_stop = sb.ToString();
 
             // Matter
             sb.Length = 0;
             SELVEMEX_Property_Get_matter(
-                        (IntPtr)nativeProperty, sb, MAXDATABUF);
+                        nativeProperty, sb, MAXDATABUF);
             matter = sb.ToString();
 
             // Office
             sb.Length = 0;
             SELVEMEX_Property_Get_office(
-                        (IntPtr)nativeProperty, sb, MAXDATABUF);
+                        nativeProperty, sb, MAXDATABUF);
             office = sb.ToString();
 
             // Project
             sb.Length = 0;
             SELVEMEX_Property_Get_project(
-                         (IntPtr)nativeProperty, sb, MAXDATABUF);
+                         nativeProperty, sb, MAXDATABUF);
             project = sb.ToString();
 
             // Publisher
             sb.Length = 0;
             SELVEMEX_Property_Get_publisher(
-                            (IntPtr)nativeProperty, sb, MAXDATABUF);
+                            nativeProperty, sb, MAXDATABUF);
             publisher = sb.ToString();
 
             // Purpose
             sb.Length = 0;
             SELVEMEX_Property_Get_purpose(
-                          (IntPtr)nativeProperty, sb, MAXDATABUF);
+                          nativeProperty, sb, MAXDATABUF);
             purpose = sb.ToString();
 
             // Received From
             sb.Length = 0;
             SELVEMEX_Property_Get_received_from(
-                               (IntPtr)nativeProperty, sb, MAXDATABUF);
+                               nativeProperty, sb, MAXDATABUF);
             received_from = sb.ToString();
 
             // Recorded By
             sb.Length = 0;
             SELVEMEX_Property_Get_recorded_by(
-                             (IntPtr)nativeProperty, sb, MAXDATABUF);
+                             nativeProperty, sb, MAXDATABUF);
             recorded_by = sb.ToString();
 
             // Recorded Date
             sb.Length = 0;
             SELVEMEX_Property_Get_recorded_date(
-                              (IntPtr)nativeProperty, sb, MAXDATABUF);
+                              nativeProperty, sb, MAXDATABUF);
             recorded_date = sb.ToString();
 
             // Reference
             sb.Length = 0;
             SELVEMEX_Property_Get_reference(
-                           (IntPtr)nativeProperty, sb, MAXDATABUF);
+                           nativeProperty, sb, MAXDATABUF);
             reference = sb.ToString();
 
             // Revision Date
             sb.Length = 0;
             SELVEMEX_Property_Get_revision_date(
-                               (IntPtr)nativeProperty, sb, MAXDATABUF);
+                               nativeProperty, sb, MAXDATABUF);
             revision_date = sb.ToString();
 
             // Revision Notes
             sb.Length = 0;
             SELVEMEX_Property_Get_revision_notes(
-                               (IntPtr)nativeProperty, sb, MAXDATABUF);
+                               nativeProperty, sb, MAXDATABUF);
             revision_notes = sb.ToString();
 
             // Section
             sb.Length = 0;
             SELVEMEX_Property_Get_section(
-                           (IntPtr)nativeProperty, sb, MAXDATABUF);
+                           nativeProperty, sb, MAXDATABUF);
             section = sb.ToString();
 
             // Security
             sb.Length = 0;
             SELVEMEX_Property_Get_security(
-                          (IntPtr)nativeProperty, sb, MAXDATABUF);
+                          nativeProperty, sb, MAXDATABUF);
             security = sb.ToString();
 
             // Source
             sb.Length = 0;
             SELVEMEX_Property_Get_source(
-                      (IntPtr)nativeProperty, sb, MAXDATABUF);
+                      nativeProperty, sb, MAXDATABUF);
             source = sb.ToString();
 
             // Status
             sb.Length = 0;
             SELVEMEX_Property_Get_status(
-                      (IntPtr)nativeProperty, sb, MAXDATABUF);
+                      nativeProperty, sb, MAXDATABUF);
             status = sb.ToString();
 
             // Telephone Number
             sb.Length = 0;
             SELVEMEX_Property_Get_telephone_number(
-                               (IntPtr)nativeProperty, sb, MAXDATABUF);
+                               nativeProperty, sb, MAXDATABUF);
             telephone_number = sb.ToString();
 
             // Typist
             sb.Length = 0;
             SELVEMEX_Property_Get_typist(
-                        (IntPtr)nativeProperty, sb, MAXDATABUF);
+                        nativeProperty, sb, MAXDATABUF);
             typist = sb.ToString();
 
             // Version Date
             sb.Length = 0;
             SELVEMEX_Property_Get_version_date(
-                           (IntPtr)nativeProperty, sb, MAXDATABUF);
+                           nativeProperty, sb, MAXDATABUF);
             version_date = sb.ToString();
 
             // Version Notes
             sb.Length = 0;
             SELVEMEX_Property_Get_version_notes(
-                             (IntPtr)nativeProperty, sb, MAXDATABUF);
+                             nativeProperty, sb, MAXDATABUF);
             version_notes = sb.ToString();
 
             // Version Number
             sb.Length = 0;
             SELVEMEX_Property_Get_version_number(
-                             (IntPtr)nativeProperty, sb, MAXDATABUF);
+                             nativeProperty, sb, MAXDATABUF);
             version_number = sb.ToString();
         }
 
